@@ -29,7 +29,7 @@ public class Player_InputHandler : MonoBehaviour
 	void Update()
 	{
 		// Don't allow any inputs if we're paused
-		Level_Pause pauser = Game_Utils.GetPauseManager();
+		Level_PauseManager pauser = Game_Utils.GetPauseManager();
 		if (pauser.IsPaused())
 		{
 			return;

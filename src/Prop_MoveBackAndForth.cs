@@ -84,6 +84,15 @@ public class Prop_MoveBackAndForth : MonoBehaviour
         }
     }
 
+    // Back at the start, facing right, with the cycle restarted
+    public void Reset()
+    {
+        transform.position = startPos;
+        timer = 0.0f;
+        previousFraction = 0.0f;
+        FaceRight();
+    }
+
     private void OnDrawGizmosSelected()
     {
         Gizmos.color = Color.green;

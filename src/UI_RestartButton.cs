@@ -91,5 +91,9 @@ public class UI_RestartButton : MonoBehaviour
 
     void ResetMovingObstacles()
     {
+        foreach (Prop_MoveBackAndForth movingObstacle in FindObjectsOfType<Prop_MoveBackAndForth>())
+        {
+            movingObstacle.Reset();
+        }
     }
 }

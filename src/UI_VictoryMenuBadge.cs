@@ -108,6 +108,7 @@ public class UI_VictoryMenuBadge : MonoBehaviour
         {
             if (Game_Utils.GetSoundEffectAudioSource () && flyInSound)
             {
+                Game_Utils.GetSoundEffectAudioSource ().PlayOneShot (flyInSound);
             }
 
             initiateGlowFlyIns = true;
