@@ -327,9 +327,15 @@ public static class Scenes
 		GameObject resume = Make("Resume Button", 0, 100, pauseMenu.transform, true);
 		Add<Image>(resume);
 		Add<UI_ResumeButton>(resume);
-		Button restart = MakeButton("Restart Button", 0, 0, pauseMenu.transform);
+		MakeRestartAndExitButtons("", pauseMenu.transform);
+	}
+
+	// The pause menu and the victory panel each have a restart and an exit button
+	static void MakeRestartAndExitButtons(string prefix, Transform parent)
+	{
+		Button restart = MakeButton(prefix + "Restart Button", 0, 0, parent);
 		restart.onClick.AddListener(Add<UI_RestartButton>(restart.gameObject).RestartLevel);
-		Button exit = MakeButton("Exit Button", 0, -100, pauseMenu.transform);
+		Button exit = MakeButton(prefix + "Exit Button", 0, -100, parent);
 		exit.onClick.AddListener(Add<UI_ExitButton>(exit.gameObject).ExitToMainMenu);
 	}
 
@@ -338,6 +344,7 @@ public static class Scenes
 		Add<Image>(Make(Game_Constants.LEVEL_VICTORY_BANNER_NAME, 0, 1200, null, true));
 		Transform modal = Make(Game_Constants.LEVEL_VICTORY_MODAL_NAME, 100, -1400, null, true).transform;
 		Add<Image>(modal.gameObject);
+		MakeRestartAndExitButtons("Victory ", modal);
 
 		string[] badges = { Game_Constants.LEVEL_VICTORY_TIME_BADGE_NAME, Game_Constants.LEVEL_VICTORY_APPLE_BADGE_NAME, Game_Constants.LEVEL_VICTORY_MASTERY_BADGE_NAME };
 		for (int i = 0; i < badges.Length; i++)

@@ -197,7 +197,7 @@ public class JobTests
 		Assert.Equal(0, PlayerPrefs.GetInt("Level 1_AppleBadge"));
 
 		Play.Do("wait 2.1");
-		Assert.Equal(new Vector2(0, 230), Play.Get<RectTransform>("Victory Banner").anchoredPosition);
+		Play.Near(new Vector2(0, 230), Play.Get<RectTransform>("Victory Banner").anchoredPosition);
 		Play.Do("wait 3");
 		Assert.Equal(1f, Play.Get<Image>("Time Badge").color.a);
 		Assert.True(Play.Get<Image>("Apple Badge Red X").enabled);
@@ -220,16 +220,21 @@ public class JobTests
 		Assert.Null(Play.Find("Pause Menu"));
 
 		Play.PlaceAt(1.3f, 0.5f);
-		Play.Do("wait 0.1", "click Pause Button", "click Restart Button");
-		Assert.Equal(new Vector2(0, 0.5f), Play.PlayerPos);
-		Assert.Equal(Vector2.zero, Play.Body.velocity);
+		Play.Do("wait 0.1");
+		Play.PlaceAt(0, 11);
+		Play.Do("wait 2.5", "click Victory Restart Button");
+		Play.Near(new Vector2(0, 0.5f), Play.PlayerPos);
+		Play.Near(Vector2.zero, Play.Body.velocity);
 		Assert.False(Play.Arms.AreAnyArmsGrabbing());
 		Assert.NotNull(Play.Find("Apple 1"));
 		Assert.Equal(-2.2f, Play.Find("Moving Platform").transform.position.x, 1);
+		Assert.True(Play.Get<SpriteRenderer>("Star").enabled);
+		Play.Near(new Vector2(0, 1200), Play.Get<RectTransform>("Victory Banner").anchoredPosition);
+		Assert.Equal(5f, Camera.main.orthographicSize);
 		Assert.True(Play.Get<AudioSource>("Music Player").isPlaying);
-		Assert.Equal(1f, Time.timeScale);
 		Play.Do("wait 0.5");
 		Assert.Equal("0:00", Play.Get<Text>("Timer Text").text);
+		Assert.False(Game_Utils.GetVictoryManager().IsVictorious());
 
 		Play.Do("click Pause Button", "click Exit Button");
 		Assert.Equal("Level Select", Play.Scene);

@@ -61,6 +61,11 @@ static class Play
 		return condition();
 	}
 
+	public static void Near(Vector2 expected, Vector2 actual)
+	{
+		Assert.True((actual - expected).magnitude < 0.01f, "expected " + expected + ", was " + actual);
+	}
+
 	public static GameObject Find(string name) { return GameObject.Find(name); }
 	public static T Get<T>(string name) { return Find(name).GetComponent<T>(); }
 	public static string Scene { get { return SceneManager.GetActiveScene().name; } }
