@@ -304,7 +304,7 @@ public class Player_AimAndLaunch : MonoBehaviour {
 			float change_y = (vel.y * i) - (0.5f * -Physics2D.gravity.y * (i * i));
 
 			// calculate relative velocity at this point in the trajectory (v = u + at)
-			float current_x = (vel.x) * i;
+			float current_x = vel.x;
 			float current_y = vel.y - (-Physics2D.gravity.y) * i;
 			Vector2 relativeVelocity = new Vector2(current_x, current_y);
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -28,17 +29,22 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void AShortPullCancelsTheAim()
+	public void TheAimPathStopsAtTheGroundAndAShortPullCancels()
 	{
 		Play.StartLevel();
 		Play.GrabBothHolds();
 		Play.PullTo(Play.PlayerPos.x, Play.PlayerPos.y);
 		Play.Do("up", "wait 0.02");
-
 		Assert.True(Play.Get<Animator>("Moji").GetBool("Canceled Aiming"));
 		Assert.False(Play.Get<Animator>("Moji").GetBool("Moji Launched"));
 		Assert.True(Play.Arms.AreBothArmsGrabbing());
 		Assert.Null(Play.Find("TrajectoryDot"));
+
+		Play.Do("wait 0.5");
+		Play.PullTo(0, 6);
+		GameObject[] dots = Object.FindObjectsOfType<SpriteRenderer>().Select(r => r.gameObject).Where(o => o.name == "TrajectoryDot").ToArray();
+		Assert.InRange(dots.Length, 1, 19);
+		Assert.All(dots, dot => Assert.True(dot.transform.position.y > 0.5f));
 	}
 
 	[Fact]
