@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: a plain 2D physics step (gravity, spring joints, circle and box
-// contacts with their messages) and the ray and circle casts, plus the 3D ray cast against boxes.
+// contacts with their messages, without friction or spin from contacts) and the ray and circle
+// casts, plus the 3D ray cast against boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
