@@ -40,11 +40,6 @@ public static class Scenes
 		return obj;
 	}
 
-	static T Add<T>(GameObject obj) where T : Component, new()
-	{
-		return obj.AddComponent<T>();
-	}
-
 	static GameObject Prefab(string name)
 	{
 		GameObject prefab = new GameObject(name);
@@ -62,7 +57,7 @@ public static class Scenes
 
 	static Text MakeText(string name, float x, float y, Transform parent, string text = "")
 	{
-		Text label = Add<Text>(Make(name, x, y, parent, true));
+		Text label = Make(name, x, y, parent, true).AddComponent<Text>();
 		label.text = text;
 		return label;
 	}
@@ -70,36 +65,37 @@ public static class Scenes
 	static Button MakeButton(string name, float x, float y, Transform parent = null)
 	{
 		GameObject obj = Make(name, x, y, parent, true);
-		Add<Image>(obj);
-		Add<UI_Button_PlayAudio>(obj).pickUpSound = new AudioClip("Button Click");
-		return Add<Button>(obj);
+		obj.AddComponent<Image>();
+		obj.AddComponent<UI_Button_PlayAudio>().pickUpSound = new AudioClip("Button Click");
+		return obj.AddComponent<Button>();
 	}
 
-	static void MakeCamera(float y)
+	static GameObject MakeCamera(float y)
 	{
 		GameObject cameraObject = Make(Game_Constants.MAIN_CAMERA_NAME, 0, y);
 		cameraObject.tag = "MainCamera";
 		cameraObject.transform.position = new Vector3(0, y, -10);
-		Add<Camera>(cameraObject).orthographicSize = 5;
+		cameraObject.AddComponent<Camera>().orthographicSize = 5;
+		return cameraObject;
 	}
 
 	static void MakeAudioPlayers()
 	{
 		GameObject music = Make(Game_Constants.MUSIC_PLAYER_NAME, 0, 0);
-		Add<AudioSource>(music).clip = new AudioClip("Music");
-		Add<UI_AudioSource>(music).saveName = "MusicPlayer";
+		music.AddComponent<AudioSource>().clip = new AudioClip("Music");
+		music.AddComponent<UI_AudioSource>().saveName = "MusicPlayer";
 
 		GameObject sounds = Make(Game_Constants.SOUND_EFFECT_PLAYER_NAME, 0, 0);
-		Add<AudioSource>(sounds).playOnAwake = false;
-		Add<UI_AudioSource>(sounds).saveName = "SoundEffectPlayer";
+		sounds.AddComponent<AudioSource>().playOnAwake = false;
+		sounds.AddComponent<UI_AudioSource>().saveName = "SoundEffectPlayer";
 	}
 
 	static void BuildSplash()
 	{
 		MakeCamera(0);
 		GameObject logo = Make("Splash Logo", 0, 0);
-		Add<SpriteRenderer>(logo);
-		UI_SplashScreen splash = Add<UI_SplashScreen>(logo);
+		logo.AddComponent<SpriteRenderer>();
+		UI_SplashScreen splash = logo.AddComponent<UI_SplashScreen>();
 		splash.nextScene = "Main Menu";
 		splash.fadeTime = 1f;
 	}
@@ -110,33 +106,33 @@ public static class Scenes
 		MakeAudioPlayers();
 
 		GameObject play = Make("Play", 0, 1);
-		Add<SpriteRenderer>(play);
-		BoxCollider playCollider = Add<BoxCollider>(play);
+		play.AddComponent<SpriteRenderer>();
+		BoxCollider playCollider = play.AddComponent<BoxCollider>();
 		playCollider.size = new Vector3(3, 1, 1);
-		UI_Button_ChangeScene playButton = Add<UI_Button_ChangeScene>(play);
+		UI_Button_ChangeScene playButton = play.AddComponent<UI_Button_ChangeScene>();
 		playButton.buttonCollider = playCollider;
 		playButton.nextLevel = "Level Select";
 
 		GameObject settingsMenu = Make("Settings Menu", 0, 0, null, true);
-		Add<Image>(settingsMenu);
+		settingsMenu.AddComponent<Image>();
 
 		Button settings = MakeButton("Settings Button", 0, -300);
-		UI_MenuOpenButton opener = Add<UI_MenuOpenButton>(settings.gameObject);
+		UI_MenuOpenButton opener = settings.gameObject.AddComponent<UI_MenuOpenButton>();
 		opener.menuObjectToOpen = settingsMenu;
 		settings.onClick.AddListener(opener.OpenMenu);
 
 		Button back = MakeButton("Back Button", 0, -200, settingsMenu.transform);
-		UI_MenuBackButton closer = Add<UI_MenuBackButton>(back.gameObject);
+		UI_MenuBackButton closer = back.gameObject.AddComponent<UI_MenuBackButton>();
 		closer.menuParentObject = settingsMenu;
 		back.onClick.AddListener(closer.CloseMenu);
 
 		GameObject musicToggle = Make("Music Toggle", 0, 100, settingsMenu.transform, true);
-		UI_MusicToggle music = Add<UI_MusicToggle>(musicToggle);
-		Add<Toggle>(musicToggle).onValueChanged.AddListener(isOn => music.MusicToggled());
+		UI_MusicToggle music = musicToggle.AddComponent<UI_MusicToggle>();
+		musicToggle.AddComponent<Toggle>().onValueChanged.AddListener(isOn => music.MusicToggled());
 
 		GameObject soundToggle = Make("Sound Toggle", 0, 0, settingsMenu.transform, true);
-		UI_SoundEffectsToggle sound = Add<UI_SoundEffectsToggle>(soundToggle);
-		Add<Toggle>(soundToggle).onValueChanged.AddListener(isOn => sound.SoundEffectsToggled());
+		UI_SoundEffectsToggle sound = soundToggle.AddComponent<UI_SoundEffectsToggle>();
+		soundToggle.AddComponent<Toggle>().onValueChanged.AddListener(isOn => sound.SoundEffectsToggled());
 
 		settingsMenu.SetActive(false);
 	}
@@ -152,7 +148,7 @@ public static class Scenes
 			Button button = MakeButton(prefix + " Button", 0, 400 - 400 * level);
 			Transform parent = button.transform;
 
-			UI_LevelSelectButton levelButton = Add<UI_LevelSelectButton>(button.gameObject);
+			UI_LevelSelectButton levelButton = button.gameObject.AddComponent<UI_LevelSelectButton>();
 			levelButton.levelNumber = level;
 			levelButton.levelNameText = MakeText(prefix + " Name", 0, 60, parent, prefix);
 			levelButton.bestTimeText = MakeText(prefix + " Best Time", 0, -60, parent);
@@ -162,10 +158,10 @@ public static class Scenes
 			levelButton.checkMark = Make(prefix + " Check Mark", 200, 0, parent, true);
 			foreach (GameObject badge in new[] { levelButton.timeBadge, levelButton.appleBadge, levelButton.masteryBadge, levelButton.checkMark })
 			{
-				Add<SpriteRenderer>(badge);
+				badge.AddComponent<SpriteRenderer>();
 			}
 
-			UI_Button_ChangeScene changeScene = Add<UI_Button_ChangeScene>(button.gameObject);
+			UI_Button_ChangeScene changeScene = button.gameObject.AddComponent<UI_Button_ChangeScene>();
 			changeScene.nextLevel = prefix;
 			button.onClick.AddListener(changeScene.TransitionToNextScene);
 		}
@@ -173,15 +169,15 @@ public static class Scenes
 
 	static void BuildLevel(int levelNumber, string levelName, int parTimeSeconds)
 	{
-		MakeCamera(0);
+		GameObject levelCamera = MakeCamera(0);
 
 		GameObject levelScripts = Make(Game_Constants.LEVEL_SCRIPTS_NAME, 0, 0);
-		Level_Info info = Add<Level_Info>(levelScripts);
+		Level_Info info = levelScripts.AddComponent<Level_Info>();
 		info.levelNumber = levelNumber;
 		info.levelName = levelName;
 		info.parTimeSeconds = parTimeSeconds;
-		Add<Level_VictoryManager>(levelScripts);
-		Add<Level_PauseManager>(levelScripts);
+		levelScripts.AddComponent<Level_VictoryManager>();
+		levelScripts.AddComponent<Level_PauseManager>();
 
 		MakeAudioPlayers();
 		Resources.Add(Game_Constants.TRAJECTORY_DOTS_OBJECT_NAME, Prefab(Game_Constants.TRAJECTORY_DOTS_OBJECT_NAME));
@@ -192,14 +188,14 @@ public static class Scenes
 		MakeHUD();
 		MakeVictoryMenu();
 
-		Add<Level_VerticalCamera>(GameObject.Find(Game_Constants.MAIN_CAMERA_NAME));
+		levelCamera.AddComponent<Level_VerticalCamera>();
 	}
 
 	static GameObject MakeBox(string name, float x, float y, float width, float height)
 	{
 		GameObject box = Make(name, x, y);
-		Add<SpriteRenderer>(box);
-		Add<BoxCollider2D>(box).size = new Vector2(width, height);
+		box.AddComponent<SpriteRenderer>();
+		box.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
 		return box;
 	}
 
@@ -209,7 +205,7 @@ public static class Scenes
 		ground.tag = Game_Constants.GROUND_TAG;
 		ground.layer = 8;
 
-		Add<Level_PlayerSpawnPoint>(Make(Game_Constants.PLAYER_SPAWN_POINT_OBJECT_NAME, 0, 0.5f));
+		Make(Game_Constants.PLAYER_SPAWN_POINT_OBJECT_NAME, 0, 0.5f).AddComponent<Level_PlayerSpawnPoint>();
 
 		MakeHold("Hold Left", -1.2f, 3);
 		MakeHold("Hold Right", 1.2f, 3);
@@ -219,35 +215,35 @@ public static class Scenes
 		MakeApple("Apple 2", 0, 9);
 
 		GameObject mushroom = MakeBox("Mushroom", -2.3f, 0.25f, 0.6f, 0.5f);
-		Add<Animator>(mushroom);
-		Add<Prop_BouncyMushroom>(mushroom).sporeParticle = Particle("Spore Particle");
+		mushroom.AddComponent<Animator>();
+		mushroom.AddComponent<Prop_BouncyMushroom>().sporeParticle = Particle("Spore Particle");
 
-		Add<Prop_BouncyMohawk>(MakeBox("Mohawk", 2.3f, 0.25f, 0.6f, 0.5f));
+		MakeBox("Mohawk", 2.3f, 0.25f, 0.6f, 0.5f).AddComponent<Prop_BouncyMohawk>();
 
-		Prop_MoveBackAndForth platform = Add<Prop_MoveBackAndForth>(MakeBox("Moving Platform", -2.2f, 8, 1, 0.2f));
+		Prop_MoveBackAndForth platform = MakeBox("Moving Platform", -2.2f, 8, 1, 0.2f).AddComponent<Prop_MoveBackAndForth>();
 		platform.startPos = new Vector2(-2.2f, 8);
 		platform.endPos = new Vector2(-1.2f, 8);
 		platform.cycleDurationSeconds = 2f;
 
-		Prop_PlayAudioOnCollision log = Add<Prop_PlayAudioOnCollision>(MakeBox("Log", 0, 13.5f, 1.5f, 0.4f));
+		Prop_PlayAudioOnCollision log = MakeBox("Log", 0, 13.5f, 1.5f, 0.4f).AddComponent<Prop_PlayAudioOnCollision>();
 		log.pickUpSound = new AudioClip("Log Thud");
 		log.particlesToSpawn = Particle("Log Dust");
 
 		GameObject star = Make("Star", 0, 0, Make(Game_Constants.FINISH_PLATFORM_NAME, 0, 11).transform);
-		Add<SpriteRenderer>(star);
-		Add<CircleCollider2D>(star).isTrigger = true;
-		Add<Level_FinishPlatform>(star).victorySound = new AudioClip("Victory");
+		star.AddComponent<SpriteRenderer>();
+		star.AddComponent<CircleCollider2D>().isTrigger = true;
+		star.AddComponent<Level_FinishPlatform>().victorySound = new AudioClip("Victory");
 	}
 
 	static void MakeHold(string name, float x, float y)
 	{
 		GameObject hold = Make(name, x, y);
 		hold.tag = Game_Constants.GRABBABLE_TAG;
-		Add<SpriteRenderer>(hold);
-		Add<Rigidbody2D>(hold);
-		Add<CircleCollider2D>(hold).radius = 0.3f;
-		Add<Animator>(hold);
-		Prop_Grabbable grabbable = Add<Prop_Grabbable>(hold);
+		hold.AddComponent<SpriteRenderer>();
+		hold.AddComponent<Rigidbody2D>();
+		hold.AddComponent<CircleCollider2D>().radius = 0.3f;
+		hold.AddComponent<Animator>();
+		Prop_Grabbable grabbable = hold.AddComponent<Prop_Grabbable>();
 		grabbable.grabSound = new AudioClip("Grab");
 		grabbable.releaseSound = new AudioClip("Release");
 	}
@@ -256,11 +252,11 @@ public static class Scenes
 	{
 		GameObject apple = Make(name, x, y);
 		apple.tag = Game_Constants.COLLECTIBLE_TAG;
-		Add<SpriteRenderer>(apple);
-		CircleCollider2D appleCollider = Add<CircleCollider2D>(apple);
+		apple.AddComponent<SpriteRenderer>();
+		CircleCollider2D appleCollider = apple.AddComponent<CircleCollider2D>();
 		appleCollider.radius = 0.3f;
 		appleCollider.isTrigger = true;
-		Prop_CollectibleApple collectible = Add<Prop_CollectibleApple>(apple);
+		Prop_CollectibleApple collectible = apple.AddComponent<Prop_CollectibleApple>();
 		collectible.pickUpSound = new AudioClip("Apple Pickup");
 		collectible.appleParticle = Particle("Apple Particle");
 	}
@@ -269,64 +265,64 @@ public static class Scenes
 	{
 		GameObject player = Make("Moji", 0, 0.5f);
 		player.tag = Game_Constants.PLAYER_TAG;
-		Add<SpriteRenderer>(player);
-		Add<Rigidbody2D>(player);
-		Add<CircleCollider2D>(player).radius = Game_Constants.PLAYER_RADIUS;
-		Add<Animator>(player);
-		Add<TargetJoint2D>(player).autoConfigureTarget = false;
-		Add<Player_ArmsController>(player);
-		Add<Player_ArmSockets>(player);
-		Player_AimAndLaunch aim = Add<Player_AimAndLaunch>(player);
+		player.AddComponent<SpriteRenderer>();
+		player.AddComponent<Rigidbody2D>();
+		player.AddComponent<CircleCollider2D>().radius = Game_Constants.PLAYER_RADIUS;
+		player.AddComponent<Animator>();
+		player.AddComponent<TargetJoint2D>().autoConfigureTarget = false;
+		player.AddComponent<Player_ArmsController>();
+		player.AddComponent<Player_ArmSockets>();
+		Player_AimAndLaunch aim = player.AddComponent<Player_AimAndLaunch>();
 		aim.aimMaterial = new Material();
 		aim.aimBackSound = new AudioClip("Aim Back");
 		aim.launchSound = new AudioClip("Launch");
-		Add<Player_Swing>(player);
-		Add<Player_InputHandler>(player);
-		Add<Player_MoveLeftAndRight>(player);
-		Player_GroundChecker groundChecker = Add<Player_GroundChecker>(player);
+		player.AddComponent<Player_Swing>();
+		player.AddComponent<Player_InputHandler>();
+		player.AddComponent<Player_MoveLeftAndRight>();
+		Player_GroundChecker groundChecker = player.AddComponent<Player_GroundChecker>();
 		groundChecker.collideWithGroundSound = new AudioClip("Ground Thud");
 		groundChecker.dustParticle = Particle("Dust Particle");
-		Add<Player_ClampVelocity>(player);
-		Add<Player_Squish>(player);
+		player.AddComponent<Player_ClampVelocity>();
+		player.AddComponent<Player_Squish>();
 
 		GameObject leafParticle = Particle("Leaf Particle");
 		foreach (string arm in new[] { Game_Constants.LEFT_ARM_TAG, Game_Constants.RIGHT_ARM_TAG })
 		{
 			GameObject armObject = Make(arm, arm == Game_Constants.LEFT_ARM_TAG ? -0.5f : 0.5f, 0, player.transform);
-			Add<Player_ArmPhysics>(armObject).LeafParticle = leafParticle;
-			Add<Player_ArmRenderer>(armObject).armMaterial = new Material();
+			armObject.AddComponent<Player_ArmPhysics>().LeafParticle = leafParticle;
+			armObject.AddComponent<Player_ArmRenderer>().armMaterial = new Material();
 		}
 
-		Add<SpriteRenderer>(Make(Game_Constants.MOJI_GLOW_NAME, 0, 0, player.transform));
+		Make(Game_Constants.MOJI_GLOW_NAME, 0, 0, player.transform).AddComponent<SpriteRenderer>();
 	}
 
 	static void MakeHUD()
 	{
 		Transform timer = Make(Game_Constants.HUD_LEVEL_TIMER_OBJECT_NAME, 0, 900, null, true).transform;
-		Add<UI_LevelTimer>(timer.gameObject);
+		timer.gameObject.AddComponent<UI_LevelTimer>();
 		MakeText(Game_Constants.HUD_LEVEL_TIMER_TEXT_NAME, 0, 0, timer);
 		MakeText(Game_Constants.HUD_LEVEL_GOAL_TIME_TEXT_NAME, 0, -40, timer);
 
-		Add<UI_CollectibleCounter>(MakeText(Game_Constants.COLLECTIBLE_COUNTER_OBJECT_NAME, 400, 900, null).gameObject);
+		MakeText(Game_Constants.COLLECTIBLE_COUNTER_OBJECT_NAME, 400, 900, null).gameObject.AddComponent<UI_CollectibleCounter>();
 
 		Transform summary = Make(Game_Constants.HUD_LEVEL_SUMMARY_NAME, 0, 300, null, true).transform;
-		Add<UI_LevelSummary>(summary.gameObject);
+		summary.gameObject.AddComponent<UI_LevelSummary>();
 		MakeText(Game_Constants.HUD_LEVEL_NUMBER_NAME, 0, 60, summary);
 		MakeText(Game_Constants.HUD_LEVEL_NAME_NAME, 0, 0, summary);
-		Add<Image>(Make("Goal Clock", -150, 0, MakeText(Game_Constants.HUD_LEVEL_GOAL_TIME_NAME, 0, -60, summary).transform, true));
+		Make("Goal Clock", -150, 0, MakeText(Game_Constants.HUD_LEVEL_GOAL_TIME_NAME, 0, -60, summary).transform, true).AddComponent<Image>();
 
 		MakeButton(Game_Constants.SKIP_OVERVIEW_NAME, 0, -800);
 		GameObject pauseButton = Make("Pause Button", -450, 900, null, true);
-		Add<Image>(pauseButton);
-		Add<UI_PauseButton>(pauseButton);
+		pauseButton.AddComponent<Image>();
+		pauseButton.AddComponent<UI_PauseButton>();
 
-		Add<Image>(Make(Game_Constants.PAUSE_MENU_OVERLAY_NAME, 0, 0, null, true));
+		Make(Game_Constants.PAUSE_MENU_OVERLAY_NAME, 0, 0, null, true).AddComponent<Image>();
 		GameObject pauseMenu = Make(Game_Constants.PAUSE_MENU_NAME, 0, 0, null, true);
-		Add<Image>(pauseMenu);
-		Add<UI_PauseModal>(pauseMenu);
+		pauseMenu.AddComponent<Image>();
+		pauseMenu.AddComponent<UI_PauseModal>();
 		GameObject resume = Make("Resume Button", 0, 100, pauseMenu.transform, true);
-		Add<Image>(resume);
-		Add<UI_ResumeButton>(resume);
+		resume.AddComponent<Image>();
+		resume.AddComponent<UI_ResumeButton>();
 		MakeRestartAndExitButtons("", pauseMenu.transform);
 	}
 
@@ -334,27 +330,27 @@ public static class Scenes
 	static void MakeRestartAndExitButtons(string prefix, Transform parent)
 	{
 		Button restart = MakeButton(prefix + "Restart Button", 0, 0, parent);
-		restart.onClick.AddListener(Add<UI_RestartButton>(restart.gameObject).RestartLevel);
+		restart.onClick.AddListener(restart.gameObject.AddComponent<UI_RestartButton>().RestartLevel);
 		Button exit = MakeButton(prefix + "Exit Button", 0, -100, parent);
-		exit.onClick.AddListener(Add<UI_ExitButton>(exit.gameObject).ExitToMainMenu);
+		exit.onClick.AddListener(exit.gameObject.AddComponent<UI_ExitButton>().ExitToMainMenu);
 	}
 
 	static void MakeVictoryMenu()
 	{
-		Add<Image>(Make(Game_Constants.LEVEL_VICTORY_BANNER_NAME, 0, 1200, null, true));
+		Make(Game_Constants.LEVEL_VICTORY_BANNER_NAME, 0, 1200, null, true).AddComponent<Image>();
 		Transform modal = Make(Game_Constants.LEVEL_VICTORY_MODAL_NAME, 100, -1400, null, true).transform;
-		Add<Image>(modal.gameObject);
+		modal.gameObject.AddComponent<Image>();
 		MakeRestartAndExitButtons("Victory ", modal);
 
 		string[] badges = { Game_Constants.LEVEL_VICTORY_TIME_BADGE_NAME, Game_Constants.LEVEL_VICTORY_APPLE_BADGE_NAME, Game_Constants.LEVEL_VICTORY_MASTERY_BADGE_NAME };
 		for (int i = 0; i < badges.Length; i++)
 		{
 			GameObject badgeObject = Make(badges[i], 200 * i - 200, 0, modal, true);
-			Add<Image>(badgeObject);
-			Add<Image>(Make(badges[i] + " Red X", 0, 0, badgeObject.transform, true));
+			badgeObject.AddComponent<Image>();
+			Make(badges[i] + " Red X", 0, 0, badgeObject.transform, true).AddComponent<Image>();
 			MakeText(badges[i] + " Description", 0, -100, badgeObject.transform, badges[i]);
 
-			UI_VictoryMenuBadge badge = Add<UI_VictoryMenuBadge>(badgeObject);
+			UI_VictoryMenuBadge badge = badgeObject.AddComponent<UI_VictoryMenuBadge>();
 			badge.flyInSound = new AudioClip("Badge Fly In");
 			badge.successFinishSound = new AudioClip("Badge Success");
 			badge.failureSound = new AudioClip("Badge Failure");

@@ -59,10 +59,11 @@ public class Level_VerticalCamera : MonoBehaviour
 
 		if (currentMode == CameraMode.CAMERA_MODE_OVERVIEW)
 		{
-			float newY = Mathf.MoveTowards(transform.position.y, CalcFollowY(), overviewSpeed * Time.deltaTime);
+			float followY = CalcFollowY();
+			float newY = Mathf.MoveTowards(transform.position.y, followY, overviewSpeed * Time.deltaTime);
 			SetCameraY(newY);
 
-			if (newY == CalcFollowY())
+			if (newY == followY)
 			{
 				EndOverview(false);
 			}

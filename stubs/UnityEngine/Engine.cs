@@ -105,36 +105,34 @@ namespace UnityEngine
 			}
 		}
 
+		// The enabled behaviours of an active object, each checked as it comes up.
+		static IEnumerable<Behaviour> Live(GameObject obj)
+		{
+			return obj.components.OfType<Behaviour>().ToArray().Where(b => obj.activeInHierarchy && b.enabled && !b.destroyed);
+		}
+
 		static IEnumerable<Behaviour> Live()
 		{
-			foreach (GameObject obj in objects.ToArray())
-			{
-				foreach (Behaviour behaviour in obj.components.OfType<Behaviour>().ToArray())
-				{
-					if (obj.activeInHierarchy && behaviour.enabled && !behaviour.destroyed)
-					{
-						yield return behaviour;
-					}
-				}
-			}
+			return objects.ToArray().SelectMany(Live);
 		}
 
 		static void StartNew()
 		{
+			List<AudioSource> sources = new List<AudioSource>();
 			foreach (Behaviour behaviour in Live().Where(b => !b.started))
 			{
 				behaviour.started = true;
 				Invoke(behaviour, "Start");
+				if (behaviour is AudioSource source)
+				{
+					sources.Add(source);
+				}
 			}
 			// Sources that play on awake start after the scripts, so a source muted in Start stays
 			// silent.
-			foreach (AudioSource source in Live().OfType<AudioSource>().Where(s => !s.awake))
+			foreach (AudioSource source in sources.Where(s => s.playOnAwake && s.clip))
 			{
-				source.awake = true;
-				if (source.playOnAwake && source.clip)
-				{
-					source.Play();
-				}
+				source.Play();
 			}
 		}
 
@@ -149,12 +147,9 @@ namespace UnityEngine
 		// Sends a message to the enabled behaviours of an active object.
 		internal static void Send(GameObject obj, string message, object argument)
 		{
-			foreach (Behaviour behaviour in obj.components.OfType<Behaviour>().ToArray())
+			foreach (Behaviour behaviour in Live(obj))
 			{
-				if (obj.activeInHierarchy && behaviour.enabled && !behaviour.destroyed)
-				{
-					Invoke(behaviour, message, argument);
-				}
+				Invoke(behaviour, message, argument);
 			}
 		}
 

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool mute;
 		public bool playOnAwake = true;
-		internal bool awake;
 		bool paused;
 
 		public bool isPlaying { get; private set; }
