@@ -118,7 +118,12 @@ public static class Host
 		foreach (GameObject obj in Engine.objects.Where(o => o.activeInHierarchy))
 		{
 			string shown = string.Join("; ", obj.GetComponents<Component>().Select(Describe).Where(d => d != null));
-			output.WriteLine(obj.name + " " + obj.transform.position.ToVector2() + (shown.Length > 0 ? ": " + shown : ""));
+			Transform t = obj.transform;
+			// Compared as printed, so rounding noise is not shown as a turn or a squish.
+			string angle = t.rotation.eulerAngles.z.ToString("F2", CultureInfo.InvariantCulture);
+			string scale = t.localScale.ToVector2().ToString();
+			string pose = (angle != "0.00" && angle != "360.00" ? " rotation " + angle : "") + (scale != "(1.00, 1.00)" ? " scale " + scale : "");
+			output.WriteLine(obj.name + " " + t.position.ToVector2() + pose + (shown.Length > 0 ? ": " + shown : ""));
 		}
 	}
 
@@ -139,7 +144,7 @@ public static class Host
 			case LineRenderer line:
 				return line.enabled ? "line " + line.GetPosition(0).ToVector2() + " to " + line.GetPosition(1).ToVector2() : null;
 			case Rigidbody2D body:
-				return "velocity " + body.velocity;
+				return "velocity " + body.velocity + " angular velocity " + body.angularVelocity.ToString("F2", CultureInfo.InvariantCulture);
 			case Camera camera:
 				return "camera size " + camera.orthographicSize.ToString("F2", CultureInfo.InvariantCulture);
 			case Animator animator:
