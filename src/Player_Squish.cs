@@ -62,7 +62,7 @@ public class Player_Squish : MonoBehaviour
 		distanceToChange = Mathf.Clamp(distanceToChange, 0f, 0.5f);
 
 		// X is the horizontal squish channel, Y is the vertical. Greater than means there is greater horizontal squish
-		if (relCos > relSin)
+		if (Mathf.Abs(relCos) > Mathf.Abs(relSin))
 		{
 			// Boost x if the X is dominant
 			transform.localScale = new Vector3(1.0f + distanceToChange, 1.0f - distanceToChange, 1f);

@@ -92,6 +92,8 @@ public class Player_Swing : MonoBehaviour
     {
         m_isTracking = true;
         m_currentTrackedStartPos = startPos;
+        m_lastTouchedPosition = startPos;
+        m_playerTargetJoint.target = startPos;
         m_playerTargetJoint.enabled = true;
 
 		// Uses the left arm's anchor whenever it holds, otherwise the right; only called with one

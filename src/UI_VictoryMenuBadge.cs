@@ -132,10 +132,8 @@ public class UI_VictoryMenuBadge : MonoBehaviour
         if (animDuration > 0f)
         {
             animDuration -= Time.deltaTime;
-            // Maps the remaining time from the 1.1 to 0 range onto 0 to 1, yet Reset sets the
-            // timer to 0.75, so progress starts near 0.32 and the rings begin part way along their
-            // path.
-            float animPercentage = Game_Extensions.MapToRange (animDuration, 1.1f, 0f, 0f, 1f);
+            // Maps the remaining time from the 0.75 to 0 range that Reset sets onto 0 to 1.
+            float animPercentage = Game_Extensions.MapToRange (animDuration, 0.75f, 0f, 0f, 1f);
             for (int i = 0; i < glowObjects.Count; ++i)
             {
                 float xyAnim = Game_EasingFuncs.Cubic.In (animPercentage);

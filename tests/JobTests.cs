@@ -35,6 +35,11 @@ public class JobTests
 		Play.StartLevel();
 		Play.Do("down -1.2 3", "up", "wait 1");
 		Vector2 start = Play.PlayerPos;
+		Play.Do(Play.At("down", start), "wait 0.02", "up", "wait 0.02");
+		Assert.True(Play.Body.velocity.magnitude < 2f);
+
+		Play.Do("wait 1");
+		start = Play.PlayerPos;
 		Play.Do(Play.At("down", start), "wait 0.1", Play.At("move", start + new Vector2(1, 0)), "up", "wait 0.02");
 
 		Assert.InRange(Play.Body.velocity.x, 5f, 13f);
