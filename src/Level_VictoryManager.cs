@@ -44,8 +44,8 @@ public class Level_VictoryManager : MonoBehaviour {
 	private bool initiateBadges;
 
 	void Start () {
-		victoryBanner = GameObject.Find("Victory Banner");
-		victoryMenu = GameObject.Find("Victory Modal");
+		victoryBanner = GameObject.Find(Game_Constants.LEVEL_VICTORY_BANNER_NAME);
+		victoryMenu = GameObject.Find(Game_Constants.LEVEL_VICTORY_MODAL_NAME);
 
 		victoryBannerRect = victoryBanner.GetComponent<RectTransform>();
 		victoryMenuRect = victoryMenu.GetComponent<RectTransform>();
@@ -53,17 +53,17 @@ public class Level_VictoryManager : MonoBehaviour {
 		bannerStartPos = victoryBannerRect.anchoredPosition;
 		menuStartPos = victoryMenuRect.anchoredPosition;
 		
-		appleBadgeObject = GameObject.Find("Apple Badge");
+		appleBadgeObject = GameObject.Find(Game_Constants.LEVEL_VICTORY_APPLE_BADGE_NAME);
 		appleBadgeScript = appleBadgeObject.GetComponent<UI_VictoryMenuBadge>();
 
-		timeBadgeObject = GameObject.Find("Time Badge");
+		timeBadgeObject = GameObject.Find(Game_Constants.LEVEL_VICTORY_TIME_BADGE_NAME);
 		timeBadgeScript = timeBadgeObject.GetComponent<UI_VictoryMenuBadge>();
 		
-		masteryBadgeObject = GameObject.Find("Mastery Badge");
+		masteryBadgeObject = GameObject.Find(Game_Constants.LEVEL_VICTORY_MASTERY_BADGE_NAME);
 		masteryBadgeScript = masteryBadgeObject.GetComponent<UI_VictoryMenuBadge>();
 
-		levelTimer = GameObject.Find("UI_Timer").GetComponent<UI_LevelTimer>();
-		collectibleCounter = GameObject.Find("Apple Text").GetComponent<UI_CollectibleCounter>();
+		levelTimer = GameObject.Find(Game_Constants.HUD_LEVEL_TIMER_OBJECT_NAME).GetComponent<UI_LevelTimer>();
+		collectibleCounter = GameObject.Find(Game_Constants.COLLECTIBLE_COUNTER_OBJECT_NAME).GetComponent<UI_CollectibleCounter>();
 
 		isVictorious = false;
 		initiateMenuFlyIns = false;
@@ -193,7 +193,7 @@ public class Level_VictoryManager : MonoBehaviour {
 		Camera.main.GetComponent<Level_VerticalCamera>().ResetToNormalMode();
 
 		// make and of the level's star platforms to reappear
-		GameObject.Find("Finish").GetComponentInChildren<Level_FinishPlatform>().Reset();
+		GameObject.Find(Game_Constants.FINISH_PLATFORM_NAME).GetComponentInChildren<Level_FinishPlatform>().Reset();
 
 		// reset badges
 		appleBadgeScript.Reset();

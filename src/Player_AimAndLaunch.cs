@@ -64,13 +64,13 @@ public class Player_AimAndLaunch : MonoBehaviour {
 		playerAimTarget.enabled = false;
 
 		// other stuff
-		mojiGlow = GameObject.Find("Moji Glow");
+		mojiGlow = GameObject.Find(Game_Constants.MOJI_GLOW_NAME);
 
 		// create starting dots
 		for (int i = 0; i < NUM_TRAJECTORY_DOTS; i++) {
 			// The dots are created once and then reused by toggling them, rather than spawned each
 			// frame.
-			trajectoryDots[i] = Instantiate(Resources.Load("TrajectoryDot")) as GameObject;
+			trajectoryDots[i] = Instantiate(Resources.Load(Game_Constants.TRAJECTORY_DOTS_OBJECT_NAME)) as GameObject;
 			trajectoryDots[i].SetActive(false);
 		}
 	}

@@ -317,7 +317,7 @@ public class Player_ArmsController : MonoBehaviour
 	{
 		// Runs every physics step over all objects tagged "Grabbable", with one raycast per object
 		// that is in range.
-		GameObject[] grabbableObjects = GameObject.FindGameObjectsWithTag("Grabbable");
+		GameObject[] grabbableObjects = GameObject.FindGameObjectsWithTag(Game_Constants.GRABBABLE_TAG);
 		foreach (GameObject grabbableObject in grabbableObjects)
 		{
 			Prop_Grabbable grabbable = grabbableObject.GetComponent<Prop_Grabbable>();

@@ -61,7 +61,7 @@ public class Player_GroundChecker : MonoBehaviour
 			Instantiate(dustParticle, coll.contacts[0].point, Quaternion.identity);
 		}
 
-		if (coll.gameObject.tag == "Ground")
+		if (coll.gameObject.tag == Game_Constants.GROUND_TAG)
 		{
 			this.isOnGround = true;
 			this.facesAnimator.SetBool("IsOnGround", true);
@@ -70,7 +70,7 @@ public class Player_GroundChecker : MonoBehaviour
 
 	private void OnCollisionStay2D(Collision2D coll)
 	{
-		if (coll.gameObject.tag == "Ground")
+		if (coll.gameObject.tag == Game_Constants.GROUND_TAG)
 		{
 			this.isOnGround = true;
 		}
@@ -82,7 +82,7 @@ public class Player_GroundChecker : MonoBehaviour
 
 	private void OnCollisionExit2D(Collision2D coll)
 	{
-		if (coll.gameObject.tag == "Ground")
+		if (coll.gameObject.tag == Game_Constants.GROUND_TAG)
 		{
 			this.isOnGround = false;
 		}

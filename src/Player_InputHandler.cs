@@ -22,7 +22,7 @@ public class Player_InputHandler : MonoBehaviour
 		playerSwingController = Game_Utils.GetPlayer().GetComponent<Player_Swing>();
 		playerMoveLeftAndRight = Game_Utils.GetPlayer().GetComponent<Player_MoveLeftAndRight>();
 
-		levelCamera = GameObject.Find("Main Camera").GetComponent<Level_VerticalCamera>();
+		levelCamera = GameObject.Find(Game_Constants.MAIN_CAMERA_NAME).GetComponent<Level_VerticalCamera>();
 	}
 
 	// Update is called once per frame
@@ -61,7 +61,7 @@ public class Player_InputHandler : MonoBehaviour
 		bool isInputOverlappingPlayer = IsInputOverlappingPlayerTouchRadius(inputEventWorldPos);
 
 		ArrayList overlappingGrabbables = new ArrayList();
-		GameObject[] grabbableObjects = GameObject.FindGameObjectsWithTag("Grabbable");
+		GameObject[] grabbableObjects = GameObject.FindGameObjectsWithTag(Game_Constants.GRABBABLE_TAG);
 		foreach (GameObject grabbableObject in grabbableObjects)
 		{
 			Prop_Grabbable grabbable = grabbableObject.GetComponent<Prop_Grabbable>();

@@ -18,7 +18,7 @@ public class Player_MoveLeftAndRight : MonoBehaviour
 	{
 		this.rb = GetComponent<Rigidbody2D>();
 		this.gc = GetComponent<Player_GroundChecker>();
-		this.mojiGlow = GameObject.Find("Moji Glow");
+		this.mojiGlow = GameObject.Find(Game_Constants.MOJI_GLOW_NAME);
 
 		canMove = false;
 		startTime = 0;

@@ -29,7 +29,7 @@ public class Player_Swing : MonoBehaviour
         m_playerTargetJoint = Game_Utils.GetPlayer().GetComponent<TargetJoint2D>();
 		m_playerTargetJoint.enabled = false;
 
-		mojiGlow = GameObject.Find("Moji Glow");
+		mojiGlow = GameObject.Find(Game_Constants.MOJI_GLOW_NAME);
     }
 
     // Update is called once per frame

@@ -29,7 +29,7 @@ public class Prop_CollectibleApple : MonoBehaviour
 			return;
 		}
 
-		if (coll.tag == "Player")
+		if (coll.tag == Game_Constants.PLAYER_TAG)
 		{
 			gameObject.SetActive(false);
 

@@ -18,7 +18,7 @@ public class UI_CollectibleCounter : MonoBehaviour
     {
         collectibleCountText = GetComponent<Text>();
 
-        collectibles = GameObject.FindGameObjectsWithTag("Collectible");
+        collectibles = GameObject.FindGameObjectsWithTag(Game_Constants.COLLECTIBLE_TAG);
         // The total is fixed at Start; collectibles spawned later make the numbers go wrong.
         totalCollectibles = collectibles.Length;
     }
@@ -26,7 +26,7 @@ public class UI_CollectibleCounter : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        GameObject[] currentCollectibles = GameObject.FindGameObjectsWithTag("Collectible");
+        GameObject[] currentCollectibles = GameObject.FindGameObjectsWithTag(Game_Constants.COLLECTIBLE_TAG);
         int numCollected = totalCollectibles - currentCollectibles.Length;
 
         collectibleCountText.text = numCollected + "/" + totalCollectibles;
@@ -49,7 +49,7 @@ public class UI_CollectibleCounter : MonoBehaviour
 
     public bool HasCollectedAllApples()
     {
-        GameObject[] currentCollectibles = GameObject.FindGameObjectsWithTag("Collectible");
+        GameObject[] currentCollectibles = GameObject.FindGameObjectsWithTag(Game_Constants.COLLECTIBLE_TAG);
         int numCollected = totalCollectibles - currentCollectibles.Length;
 
         return numCollected == totalCollectibles;

@@ -15,19 +15,19 @@ public class UI_LevelSummary : MonoBehaviour
         curAlpha = 1.0f;
 
         // Text fields are found by object name, so renaming those objects leaves the fields null.
-        GameObject levelNumberObject = GameObject.Find("Level Number");
+        GameObject levelNumberObject = GameObject.Find(Game_Constants.HUD_LEVEL_NUMBER_NAME);
         if (levelNumberObject)
         {
             levelNumber = levelNumberObject.GetComponent<Text>();
         }
 
-        GameObject levelNameObject = GameObject.Find("Level Name");
+        GameObject levelNameObject = GameObject.Find(Game_Constants.HUD_LEVEL_NAME_NAME);
         if (levelNameObject)
         {
             levelName = levelNameObject.GetComponent<Text>();
         }
 
-        GameObject levelGoalTimeObject = GameObject.Find("Level Goal Time");
+        GameObject levelGoalTimeObject = GameObject.Find(Game_Constants.HUD_LEVEL_GOAL_TIME_NAME);
         if (levelGoalTimeObject)
         {
             levelGoalTime = levelGoalTimeObject.GetComponent<Text>();

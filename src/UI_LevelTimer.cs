@@ -12,8 +12,8 @@ public class UI_LevelTimer : MonoBehaviour
     void Start()
     {
         // Needs objects named "Timer Text" and "Goal Time" to exist, or Start throws.
-        timerText = GameObject.Find("Timer Text").GetComponent<Text>();
-        goalTimeText = GameObject.Find("Goal Time").GetComponent<Text>();
+        timerText = GameObject.Find(Game_Constants.HUD_LEVEL_TIMER_TEXT_NAME).GetComponent<Text>();
+        goalTimeText = GameObject.Find(Game_Constants.HUD_LEVEL_GOAL_TIME_TEXT_NAME).GetComponent<Text>();
         // Does not run until StartTimer or ResetTimer is called.
         isTiming = false;
         currentTimeSeconds = 0.0f;

@@ -10,7 +10,7 @@ public class UI_RestartButton : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        GameObject playerSpawnPointObject = GameObject.Find("Spawn Point");
+        GameObject playerSpawnPointObject = GameObject.Find(Game_Constants.PLAYER_SPAWN_POINT_OBJECT_NAME);
         if (playerSpawnPointObject)
         {
             playerSpawner = playerSpawnPointObject.GetComponent<Level_PlayerSpawnPoint>();
@@ -48,7 +48,7 @@ public class UI_RestartButton : MonoBehaviour
 
     void ResetApples()
     {
-        GameObject appleText = GameObject.Find("Apple Text");
+        GameObject appleText = GameObject.Find(Game_Constants.COLLECTIBLE_COUNTER_OBJECT_NAME);
         if (appleText)
         {
             UI_CollectibleCounter collectibleCounter = appleText.GetComponent<UI_CollectibleCounter>();
@@ -67,7 +67,7 @@ public class UI_RestartButton : MonoBehaviour
 
     void ResetTimer()
     {
-        GameObject levelTimerObject = GameObject.Find("UI_Timer");
+        GameObject levelTimerObject = GameObject.Find(Game_Constants.HUD_LEVEL_TIMER_OBJECT_NAME);
         if (levelTimerObject)
         {
             levelTimerObject.GetComponent<UI_LevelTimer>().ResetTimer();
@@ -78,7 +78,7 @@ public class UI_RestartButton : MonoBehaviour
     {
         // Find returns only active objects, so each deactivated dot drops out of the next search
         // and the loop ends once every dot is hidden.
-        for (GameObject dotObject = GameObject.Find("TrajectoryDot"); dotObject != null; dotObject = GameObject.Find("TrajectoryDot"))
+        for (GameObject dotObject = GameObject.Find(Game_Constants.TRAJECTORY_DOTS_OBJECT_NAME); dotObject != null; dotObject = GameObject.Find(Game_Constants.TRAJECTORY_DOTS_OBJECT_NAME))
         {
             dotObject.SetActive(false);
         }
