@@ -105,7 +105,7 @@ public class Player_AimAndLaunch : MonoBehaviour {
 
 		// Release is ignored for half a second after a grab, so the release of the click that
 		// caused the grab does not launch at once.
-		if (arms.TimeSinceLastGrab() < 0.5f) {
+		if (arms.TimeSinceLastGrab() < Game_Constants.GRAB_TO_AIM_COOLDOWN_SECONDS) {
 			return;
 		}
 
@@ -154,7 +154,7 @@ public class Player_AimAndLaunch : MonoBehaviour {
 
 		// Aiming starts only when the press lands within 1 unit of the player, the same radius the
 		// gizmo draws.
-		return dist < 1f; //(1f is the Player_AimAndLaunch's radius of sorts)
+		return dist < Game_Constants.PLAYER_TOUCH_TO_AIM_RADIUS;
 	}
 
 	private void InitiateAim() 
@@ -222,9 +222,9 @@ public class Player_AimAndLaunch : MonoBehaviour {
 		float missDist = aimDir.magnitude;
 
 		// map the 2.5, max range down to 0, 1
-		float launchStrength = missDist / 2.5f;
+		float launchStrength = missDist / Game_Constants.MAX_PLAYER_AIM_DISTANCE;
 
-		float magnitude = 16f * m_launchCurve.Evaluate(launchStrength);
+		float magnitude = Game_Constants.MAX_PLAYER_AIR_VELOCITY * m_launchCurve.Evaluate(launchStrength);
 
 		// launch the player 
 		playerRb.velocity = launchDir * magnitude;
@@ -253,7 +253,7 @@ public class Player_AimAndLaunch : MonoBehaviour {
 		// 2.5 units, so the pull can never exceed full strength.
 		Vector2 actualLaunchVector = aimVecUNIT * (aimVecMag * 0.7f);
 
-		actualLaunchVector = Vector2.ClampMagnitude(actualLaunchVector, 2.5f);
+		actualLaunchVector = Vector2.ClampMagnitude(actualLaunchVector, Game_Constants.MAX_PLAYER_AIM_DISTANCE);
 
 		launchPos = aimCenter + actualLaunchVector;
 
@@ -280,9 +280,9 @@ public class Player_AimAndLaunch : MonoBehaviour {
 
 		// This repeats the launch calculation in InitiateLaunch, so the preview matches the real
 		// shot only while the two stay the same.
-		float launchStrength = diffMag / 2.5f;
+		float launchStrength = diffMag / Game_Constants.MAX_PLAYER_AIM_DISTANCE;
 
-		float startMagnitude = 16f * m_launchCurve.Evaluate(launchStrength);
+		float startMagnitude = Game_Constants.MAX_PLAYER_AIR_VELOCITY * m_launchCurve.Evaluate(launchStrength);
 
 		Vector2 vel = diffUNIT * startMagnitude;
 
@@ -326,7 +326,7 @@ public class Player_AimAndLaunch : MonoBehaviour {
 			} else {
 
 				// these dots have a velocity over maxVel, which should be avoided
-				float percent = (relativeVelocity.magnitude / 16f);
+				float percent = (relativeVelocity.magnitude / Game_Constants.MAX_PLAYER_AIR_VELOCITY);
 				// Above 8 the ratio to 16 runs from 0.5 to 1, which is remapped to 0..1 for the
 				// yellow to red blend.
 				percent = Game_Extensions.MapToRange(percent, 0.5f, 1, 0, 1);
@@ -353,7 +353,7 @@ public class Player_AimAndLaunch : MonoBehaviour {
 
 				// Each step is swept with a 0.55 radius circle against layer mask 256, so the path
 				// stops at the first level geometry it meets.
-				RaycastHit2D levelHit = Physics2D.CircleCast(prevDotPos, 0.55f, line.normalized, line.magnitude, 256);
+				RaycastHit2D levelHit = Physics2D.CircleCast(prevDotPos, 0.55f, line.normalized, line.magnitude, Game_Constants.COLLIDABLE_ENVIRONMENT_LAYER_MASK);
 				
 				// if there was a collision with the LEVEL, stop making the trajectory line
 				if (levelHit.collider != null) {
@@ -392,7 +392,7 @@ public class Player_AimAndLaunch : MonoBehaviour {
 	
 	public float CalcAimDistancePercent()
 	{
-		return (CalcAimDisplacement().magnitude/2.5f);
+		return (CalcAimDisplacement().magnitude/Game_Constants.MAX_PLAYER_AIM_DISTANCE);
 	}
 	
 	public Vector2 CalcAimDisplacement()

@@ -13,7 +13,7 @@ public class Player_ArmRenderer : MonoBehaviour {
 	/* STATE */
 	private Prop_Grabbable grabTarget;
 
-	private float armWidth = 0.15f;
+	private float armWidth = Game_Constants.PLAYER_ARM_WIDTH;
 
 	/* MONOBEHAVIOR METHODS */
 	void Start () {
@@ -53,7 +53,7 @@ public class Player_ArmRenderer : MonoBehaviour {
 
 	public void SetWidthScale(float widthScale) 
 	{
-		armWidth = 0.15f * widthScale;
+		armWidth = Game_Constants.PLAYER_ARM_WIDTH * widthScale;
 		armRenderer.SetWidth(armWidth, armWidth);
 	}
 

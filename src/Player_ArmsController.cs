@@ -16,7 +16,7 @@ public class Player_ArmsController : MonoBehaviour
 	Player_AimAndLaunch playerAimAndLaunch;
 	Rigidbody2D playerRb;
 
-	public float grabRadius = 3.5f;
+	public float grabRadius = Game_Constants.MAX_PLAYER_GRAB_RADIUS;
 
 	float lastGrabTime;
 

@@ -22,9 +22,9 @@ public class Player_ClampVelocity : MonoBehaviour
 	void FixedUpdate()
 	{
 		float speed = playerRb.velocity.magnitude;
-		if (speed > 16f)
+		if (speed > Game_Constants.MAX_PLAYER_AIR_VELOCITY)
 		{
-			playerRb.velocity = playerRb.velocity.normalized * 16f;
+			playerRb.velocity = playerRb.velocity.normalized * Game_Constants.MAX_PLAYER_AIR_VELOCITY;
 		}
 	}
 }

@@ -102,17 +102,17 @@ public class Player_MoveLeftAndRight : MonoBehaviour
 		{
 			// Adds 20 units/s² toward the input side each step, capped at 8; an input exactly
 			// above or below pushes left.
-			rb.velocity += Vector2.right * 20f * Time.fixedDeltaTime;
+			rb.velocity += Vector2.right * Game_Constants.PLAYER_ACCELERATION_SPEED * Time.fixedDeltaTime;
 		}
 		else
 		{
-			rb.velocity += Vector2.left * 20f * Time.fixedDeltaTime;
+			rb.velocity += Vector2.left * Game_Constants.PLAYER_ACCELERATION_SPEED * Time.fixedDeltaTime;
 		}
 
 		float speed = rb.velocity.magnitude;
-		if (speed > 8f)
+		if (speed > Game_Constants.MAX_PLAYER_GROUND_VELOCITY)
 		{
-			rb.velocity = rb.velocity.normalized * 8f;
+			rb.velocity = rb.velocity.normalized * Game_Constants.MAX_PLAYER_GROUND_VELOCITY;
 		}
 	}
 
@@ -146,9 +146,9 @@ public class Player_MoveLeftAndRight : MonoBehaviour
 			}
 
 			float speed = rb.velocity.magnitude;
-			if (speed > 8f)
+			if (speed > Game_Constants.MAX_PLAYER_GROUND_VELOCITY)
 			{
-				rb.velocity = rb.velocity.normalized * 8f;
+				rb.velocity = rb.velocity.normalized * Game_Constants.MAX_PLAYER_GROUND_VELOCITY;
 			}
 
 			startTime = 0;

@@ -10,7 +10,7 @@ public class Prop_Grabbable : MonoBehaviour
     private CircleCollider2D cc;
 
     public Vector2 grabbableAnchorPoint;
-    public float grabbableRadius = 0.8f;
+    public float grabbableRadius = Game_Constants.DEFAULT_GRABBABLE_GRAB_RADIUS;
     private Animator animator;
 
     private Rigidbody2D playerRb;
