@@ -219,10 +219,10 @@ public class Player_AimAndLaunch : MonoBehaviour {
 		Vector2 launchDir = aimDir.normalized;
 
 		// calculate launch strength from distance
-		float missDist = aimDir.magnitude;
+		float aimDist = aimDir.magnitude;
 
 		// map the 2.5, max range down to 0, 1
-		float launchStrength = missDist / Game_Constants.MAX_PLAYER_AIM_DISTANCE;
+		float launchStrength = aimDist / Game_Constants.MAX_PLAYER_AIM_DISTANCE;
 
 		float magnitude = Game_Constants.MAX_PLAYER_AIR_VELOCITY * m_launchCurve.Evaluate(launchStrength);
 

@@ -62,7 +62,7 @@ public class Player_ArmRenderer : MonoBehaviour {
 		float dist = (Game_Utils.GetPlayerWorldPosition() - grabTarget.GetGrabPoint()).magnitude;
 
 		// map
-		float newScale = Game_Extensions.MapToRange((float)dist, 1f, 4f, 1.25f, 0.6f);
+		float newScale = Game_Extensions.MapToRange(dist, 1f, 4f, 1.25f, 0.6f);
 
 		SetWidthScale(newScale);
 	}

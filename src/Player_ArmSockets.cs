@@ -19,8 +19,8 @@ public class Player_ArmSockets : MonoBehaviour {
 		rightArmPhysics = GameObject.Find("Right Arm").GetComponent<Player_ArmPhysics>();
 
 		// create two target joints (for each arm) to allow the player to "warp" back to his arm target
-		m_leftArmSocketJoint = this.gameObject.AddComponent<TargetJoint2D>() as TargetJoint2D;
-		m_rightArmSocketJoint = this.gameObject.AddComponent<TargetJoint2D>() as TargetJoint2D;
+		m_leftArmSocketJoint = this.gameObject.AddComponent<TargetJoint2D>();
+		m_rightArmSocketJoint = this.gameObject.AddComponent<TargetJoint2D>();
 
 		// anchor them on the player to be rotated with him 
 		m_leftArmSocketJoint.anchor = new Vector2(-1f, 0f);

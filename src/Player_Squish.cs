@@ -46,12 +46,12 @@ public class Player_Squish : MonoBehaviour
 
 		// Convert to relative local coords, so that it doesn't rotate with moji
 		ContactPoint2D contactPoint = coll.contacts[0];
-		Vector2 localNormal = contactPoint.normal;
+		Vector2 normal = contactPoint.normal;
 		float angle = transform.rotation.eulerAngles.z * Mathf.Deg2Rad;
-		float angleFromInput = Mathf.Atan2(localNormal.y, localNormal.x);
+		float normalAngle = Mathf.Atan2(normal.y, normal.x);
 		// The normal's angle minus the body's z rotation gives the contact direction in the
 		// player's own frame.
-		float relAngle = (angleFromInput - angle);
+		float relAngle = (normalAngle - angle);
 		float relCos = Mathf.Cos(relAngle);
 		float relSin = Mathf.Sin(relAngle);
 

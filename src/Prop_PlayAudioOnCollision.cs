@@ -25,7 +25,7 @@ public class Prop_PlayAudioOnCollision : MonoBehaviour
         if (particlesToSpawn != null)
         {
             // Uses the first contact as the spawn point and keeps the prefab's own rotation.
-            GameObject particles = (GameObject)Instantiate(particlesToSpawn, hit.contacts[0].point, particlesToSpawn.transform.rotation);
+            Instantiate(particlesToSpawn, hit.contacts[0].point, particlesToSpawn.transform.rotation);
         }
     }
 }
